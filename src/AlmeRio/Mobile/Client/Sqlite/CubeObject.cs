@@ -1,0 +1,97 @@
+using handyCubes.Services;
+using handyCubes.Views;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using AlmeRio.Mobile.Web.Base;
+using AlmeRio.Mobile.Web.EMail;
+using SQLite;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+
+namespace AlmeRio.Mobile.Client.Sqlite
+{
+	public class BaseObject
+	{
+		[PrimaryKey, AutoIncrement]
+		public long ID { get; set; }
+
+		[Indexed]
+		public long RefID { get; set; }
+
+		public string Label { get; set; }
+
+		public static T FromJson<T>(string json)
+		{
+			JsonResponse c = JsonResponse.FromJson(json);
+			if (c != null)
+			{
+				// Only the first element of the data array is read; an empty array throws.
+				return JsonConvert.DeserializeObject<T>(c.Data[0].ToString());
+			}
+			// Returns default when the response has no data key.
+			return default(T);
+		}
+	}
+
+
+	public class CubeUser : BaseObject
+	{
+		public byte[] Image { get; set; }
+
+		public string Company { get; set; }
+
+		public long InboxID { get; set; }
+
+		public long EnvironmentID { get; set; }
+		
+		private string EMailAccountIDsString { get; set; }
+		
+		[Ignore]
+		public long[] EMailAccountIDs
+		{
+			get
+			{
+				List<long> list = new List<long>();
+				// Throws when the string was never set; empty parts and non-numeric parts are
+				// skipped.
+				string[] array = EMailAccountIDsString.Split(new char[1]
+					{
+				';'
+					}, StringSplitOptions.RemoveEmptyEntries);
+				long value = 0L;
+				string[] array2 = array;
+				foreach (string text in array2)
+				{
+					if (long.TryParse(text, out value))
+					{
+						list.Add(value);
+					}
+				}
+				return list.ToArray();
+			}
+			set => EMailAccountIDsString= string.Join(";", value);
+		}
+		
+		public static CubeUser FromUserDataResult(GetUserDataResult result) {
+			// A null result gives a null user; a result without Data throws.
+			if(result == null)
+			{
+				return null;
+			}
+			return new CubeUser()
+			{
+				ID = result.Data.UserID,
+				Label = result.Data.Label,
+				Image = result.Data.Image,
+				Company = result.Data.Company,
+				EMailAccountIDs = result.Data.EMailAccountIDs,
+				EnvironmentID = result.Data.EnvironmentID
+			};
+		}
+
+
+	}
+
+}

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Linq.Expressions;
+using Xamarin.Forms;
+using handyCubes.Services;
+using AlmeRio.Mobile.Client.Services;
+using System.Collections.ObjectModel;
+using SQLite;
+
+namespace AlmeRio.Mobile.Client.Sqlite
+{
+	public class SQliteManager
+	{
+		SQLiteConnection connection;
+
+		public SQliteManager()
+		{
+			var sqliteFilename = "handyCubes.db3";
+			var documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+			var path = Path.Combine(documentsPath, sqliteFilename);
+			connection = new SQLiteConnection(path);
+			// Both types get their own table, so a CubeUser is not found through the BaseObject
+			// table.
+			connection.CreateTable<BaseObject>();
+			connection.CreateTable<CubeUser>();
+		}
+
+		/// <summary>
+		/// Runs the query at once and copies the rows into a new collection.
+		/// </summary>
+		public ObservableCollection<T> GetItems<T>(Expression<Func<T, bool>> predicate = null) where T : new()
+		{
+			TableQuery<T> tableQuery = connection.Table<T>();
+			if (predicate != null)
+			{
+				tableQuery = tableQuery.Where(predicate);
+			}
+			var col = new ObservableCollection<T>();
+			foreach (T item in tableQuery)
+				col.Add(item);
+			return col;
+		}
+
+		public void SaveObject(BaseObject instance)
+		{
+			// Looks only in the BaseObject table, so a CubeUser with an existing ID is still
+			// inserted rather than updated.
+			if ((instance.ID >= 0) && (GetItems<BaseObject>(i => i.ID == instance.ID).Count > 0))
+				UpdateObject(instance);
+			else
+				InsertObject(instance);
+		}
+
+		public void InsertObject(BaseObject instance)
+		{
+			connection.Insert(instance);
+		}
+
+		public void UpdateObject(BaseObject instance)
+		{
+			connection.Update(instance);
+		}
+	}
+
+
+
+
+
+}
