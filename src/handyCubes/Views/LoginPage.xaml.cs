@@ -1,5 +1,4 @@
 using handyCubes.Views.MainViewStructure;
-using AlmeRio.Mobile.Client.Data;
 using System;
 using handyCubes.ViewModels;
 using Xamarin.Forms;

@@ -1,9 +1,7 @@
-using handyCubes.Services;
 using handyCubes.Views;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using AlmeRio.Mobile.Web.Base;
-using AlmeRio.Mobile.Web.EMail;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using Xamarin.Forms;
-using handyCubes.Services;
-using AlmeRio.Mobile.Client.Services;
 using System.Collections.ObjectModel;
 using SQLite;
 

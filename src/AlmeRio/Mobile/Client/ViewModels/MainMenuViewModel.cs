@@ -1,6 +1,5 @@
-using handyCubes.Services;
+using handyCubes;
 using handyCubes.ViewModels;
-using AlmeRio.Mobile.Client.Meldungen;
 using AlmeRio.Mobile.Client.Models;
 using AlmeRio.Mobile.Client.Sqlite;
 using AlmeRio.Mobile.Web.Base;

@@ -1,6 +1,3 @@
-using Board.Message;
-using handyCubes.Views.ConstructionDiary;
-using AlmeRio.Mobile.Web.ConDiv.CD.ReportTemplate;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
