@@ -66,6 +66,9 @@ namespace handyCubes.Tests
 
             var header = (Grid)page.Master.FindByName<Image>("UserImage").Parent.Parent;
             Assert.Equal(new[] { "Berger Hochbau GmbH", "Anna Berger" }, header.Children.OfType<Label>().Select(l => l.Text));
+            var leftMenu = page.Master.FindByName<ListView>("LeftMenu");
+            Assert.Equal(new[] { "Bautagebuch", "Nachrichten", "Einstellungen" }, ((List<MainMenuItem>)leftMenu.ItemsSource).Select(i => i.Caption));
+            Assert.IsType<MainPage>(page.Detail);
             Assert.Equal("anna", new LoginViewModel().ConnectionSettings.UserName);
             Assert.DoesNotContain(log, l => l.StartsWith("alert"));
         }
