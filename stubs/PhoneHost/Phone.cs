@@ -103,8 +103,8 @@ namespace PhoneHost
                     entry.Text = typed[1];
                 else if (e is Button button && button.Text == line)
                     ((IButtonController)button).SendClicked();
-                else if (e is ListView list && list.ItemsSource is IEnumerable<MainMenuItem> items && items.Any(i => i.Caption == line))
-                    list.SelectedItem = items.First(i => i.Caption == line);
+                else if (e is ListView list && list.ItemsSource is IEnumerable<MainMenuItem> items && items.FirstOrDefault(i => i.Caption == line) is MainMenuItem item)
+                    list.SelectedItem = item;
                 else if (e is Label label && label.Text == line && label.Parent is Layout<View> layout)
                     foreach (CheckBox box in layout.Children.OfType<CheckBox>())
                         box.IsChecked = !box.IsChecked;
