@@ -35,6 +35,7 @@ namespace handyCubes.Tests
             Assert.Equal("erstes", JsonResponse.FromJson(answer).ToObject<BaseObject>(answer).Label);
             Assert.Null(JsonResponse.FromJson("{\"error\":\"x\"}"));
             Assert.Null(BaseObject.FromJson<BaseObject>("{\"error\":\"x\"}"));
+            Assert.Null(BaseObject.FromJson<BaseObject>("{\"data\":[]}"));
             Assert.Null(new GetUserDataCommand().ParseResult("{}"));
         }
 
@@ -62,6 +63,17 @@ namespace handyCubes.Tests
             Assert.Equal(new long[] { 3, 4 }, user.EMailAccountIDs);
             Assert.Equal(9, user.EnvironmentID);
             Assert.Null(CubeUser.FromUserDataResult(null));
+            Assert.Empty(new CubeUser().EMailAccountIDs);
+
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory().FullName);
+            var store = new SQliteManager();
+            store.SaveObject(user);
+            user.Company = "Bau GmbH";
+            store.SaveObject(user);
+            CubeUser stored = Assert.Single(store.GetItems<CubeUser>());
+            Assert.Equal(5, stored.ID);
+            Assert.Equal("Bau GmbH", stored.Company);
+            Assert.Equal(new long[] { 3, 4 }, stored.EMailAccountIDs);
         }
     }
 }

@@ -73,6 +73,14 @@ namespace handyCubes.Tests
             Assert.DoesNotContain(log, l => l.StartsWith("alert"));
         }
 
+        [Fact]
+        public void UserWithoutDataGetsMainMenuWithEmptyImage()
+        {
+            var page = Assert.IsType<MasterDetailPage1>(Start("Url=" + url, "Benutzer=gast", "Passwort=gast1", "Login"));
+            var image = (StreamImageSource)page.Master.FindByName<Image>("UserImage").Source;
+            Assert.Equal(0, image.Stream(CancellationToken.None).Result.Length);
+        }
+
         [Theory]
         [InlineData("Passwort=falsch")]
         [InlineData("Url=")]

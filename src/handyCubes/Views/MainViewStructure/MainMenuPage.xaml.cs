@@ -19,8 +19,8 @@ namespace handyCubes.Views.MainViewStructure
             viewModel = new MainMenuViewModel();
             BindingContext = this.viewModel;
             // The factory runs on each load, so every load gets a fresh stream over
-            // CubeUser.Image; Image must not be null, since MemoryStream rejects null.
-            UserImage.Source = ImageSource.FromStream(() => new MemoryStream(viewModel.CubeUser.Image));
+            // CubeUser.Image; without a user or an image the stream is empty.
+            UserImage.Source = ImageSource.FromStream(() => new MemoryStream(viewModel.CubeUser?.Image ?? new byte[0]));
             if (Device.RuntimePlatform == "iOS")
             toolbar.IconImageSource = ImageSource.FromResource("AlmeRio.Mobile.Client.Resources.Png.hamburger.png");
             LeftMenu.ItemSelected += ListView_ItemSelected;

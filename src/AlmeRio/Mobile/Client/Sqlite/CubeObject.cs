@@ -23,12 +23,12 @@ namespace AlmeRio.Mobile.Client.Sqlite
 		public static T FromJson<T>(string json)
 		{
 			JsonResponse c = JsonResponse.FromJson(json);
-			if (c != null)
+			if (c != null && c.Data.Count > 0)
 			{
-				// Only the first element of the data array is read; an empty array throws.
+				// Only the first element of the data array is read.
 				return JsonConvert.DeserializeObject<T>(c.Data[0].ToString());
 			}
-			// Returns default when the response has no data key.
+			// Returns default when the response has no data key or an empty data array.
 			return default(T);
 		}
 	}
@@ -44,7 +44,7 @@ namespace AlmeRio.Mobile.Client.Sqlite
 
 		public long EnvironmentID { get; set; }
 		
-		private string EMailAccountIDsString { get; set; }
+		public string EMailAccountIDsString { get; set; }
 		
 		[Ignore]
 		public long[] EMailAccountIDs
@@ -52,9 +52,9 @@ namespace AlmeRio.Mobile.Client.Sqlite
 			get
 			{
 				List<long> list = new List<long>();
-				// Throws when the string was never set; empty parts and non-numeric parts are
+				// Empty when the string was never set; empty parts and non-numeric parts are
 				// skipped.
-				string[] array = EMailAccountIDsString.Split(new char[1]
+				string[] array = (EMailAccountIDsString ?? "").Split(new char[1]
 					{
 				';'
 					}, StringSplitOptions.RemoveEmptyEntries);

@@ -18,8 +18,8 @@ namespace AlmeRio.Mobile.Client.Sqlite
 			var documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 			var path = Path.Combine(documentsPath, sqliteFilename);
 			connection = new SQLiteConnection(path);
-			// Both types get their own table, so a CubeUser is not found through the BaseObject
-			// table.
+			// Both types get their own table, so an object is looked up in the table of its own
+			// type.
 			connection.CreateTable<BaseObject>();
 			connection.CreateTable<CubeUser>();
 		}
@@ -42,9 +42,9 @@ namespace AlmeRio.Mobile.Client.Sqlite
 
 		public void SaveObject(BaseObject instance)
 		{
-			// Looks only in the BaseObject table, so a CubeUser with an existing ID is still
-			// inserted rather than updated.
-			if ((instance.ID >= 0) && (GetItems<BaseObject>(i => i.ID == instance.ID).Count > 0))
+			// Looks in the table of the instance's type, so a CubeUser with an existing ID is
+			// updated.
+			if ((instance.ID >= 0) && (connection.Find(instance.ID, connection.GetMapping(instance.GetType())) != null))
 				UpdateObject(instance);
 			else
 				InsertObject(instance);
@@ -52,7 +52,8 @@ namespace AlmeRio.Mobile.Client.Sqlite
 
 		public void InsertObject(BaseObject instance)
 		{
-			connection.Insert(instance);
+			// A given ID is kept; without one the table numbers the row.
+			connection.Insert(instance, instance.ID > 0 ? "OR REPLACE" : "");
 		}
 
 		public void UpdateObject(BaseObject instance)
