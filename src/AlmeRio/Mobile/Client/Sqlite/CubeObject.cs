@@ -22,11 +22,11 @@ namespace AlmeRio.Mobile.Client.Sqlite
 
 		public static T FromJson<T>(string json)
 		{
-			JsonResponse c = JsonResponse.FromJson(json);
-			if (c != null && c.Data.Count > 0)
+			JsonResponse response = JsonResponse.FromJson(json);
+			if (response != null && response.Data.Count > 0)
 			{
 				// Only the first element of the data array is read.
-				return JsonConvert.DeserializeObject<T>(c.Data[0].ToString());
+				return JsonConvert.DeserializeObject<T>(response.Data[0].ToString());
 			}
 			// Returns default when the response has no data key or an empty data array.
 			return default(T);
@@ -54,15 +54,10 @@ namespace AlmeRio.Mobile.Client.Sqlite
 				List<long> list = new List<long>();
 				// Empty when the string was never set; empty parts and non-numeric parts are
 				// skipped.
-				string[] array = (EMailAccountIDsString ?? "").Split(new char[1]
-					{
-				';'
-					}, StringSplitOptions.RemoveEmptyEntries);
-				long value = 0L;
-				string[] array2 = array;
-				foreach (string text in array2)
+				string[] parts = (EMailAccountIDsString ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+				foreach (string part in parts)
 				{
-					if (long.TryParse(text, out value))
+					if (long.TryParse(part, out long value))
 					{
 						list.Add(value);
 					}
