@@ -21,7 +21,7 @@ namespace handyCubes.Views.MainViewStructure
             // The factory runs on each load, so every load gets a fresh stream over
             // CubeUser.Image; without a user or an image the stream is empty.
             UserImage.Source = ImageSource.FromStream(() => new MemoryStream(viewModel.CubeUser?.Image ?? new byte[0]));
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             toolbar.IconImageSource = ImageSource.FromResource("AlmeRio.Mobile.Client.Resources.Png.hamburger.png");
             LeftMenu.ItemSelected += ListView_ItemSelected;
         }
