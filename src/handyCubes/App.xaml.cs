@@ -53,9 +53,9 @@ namespace handyCubes
         /// Never throws for a failed login call: the exception message comes back in errorMessage,
         /// empty when none was thrown.
         /// </summary>
-        public static bool Login(WebServiceConnectionSettings c, out String errorMessage)
+        public static bool Login(WebServiceConnectionSettings settings, out String errorMessage)
         {
-            App.apiClient = new JsonApiClient(c);
+            App.apiClient = new JsonApiClient(settings);
             bool loggedInSuccessfully = false;
 
             //initialize the error message to an empty string
@@ -75,7 +75,7 @@ namespace handyCubes
             }
             // Runs whether or not the login succeeded, so settings that failed are still stored
             // for next time.
-            SharedPrefs.Save(c);
+            SharedPrefs.Save(settings);
             return loggedInSuccessfully;
         }
     }

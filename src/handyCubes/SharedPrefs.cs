@@ -12,9 +12,9 @@ namespace handyCubes
     {
         static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "handyCubes.settings.json");
 
-        public static void Save(WebServiceConnectionSettings c)
+        public static void Save(WebServiceConnectionSettings settings)
         {
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(c));
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(settings));
         }
 
         public static WebServiceConnectionSettings Load()
